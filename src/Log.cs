@@ -1,0 +1,55 @@
+using System;
+using System.IO;
+using System.Web;
+
+namespace QCHAT_Code
+{
+    /// <summary>
+    /// 日志类
+    /// </summary>
+    public class Log
+    {
+        public Log()
+        { 
+        }
+
+
+        /// <summary>
+        /// 记录日志的文件名
+        /// </summary>
+        public static string FILE_NAME = HttpContext.Current.Server.MapPath("~/logs") + "//" + DateTime.Now.ToString("MMdd") + ".log";
+
+
+        /// <summary>
+        /// 错误日志
+        /// <param name="message">错误信息</param>
+        /// </summary>
+        public static void error(string Node, string message)
+        {
+            try
+            {
+                if (File.Exists(FILE_NAME))
+                {
+                    StreamWriter sr = File.AppendText(FILE_NAME);
+                    // The separator line is written only when appending, not at the top of a new
+                    // file.
+                    sr.WriteLine("------------------------------------");
+                    sr.WriteLine("[" + DateTime.Now.ToString() + "][" + Node + "]：" + message);
+                    sr.Close();
+                }
+                else
+                {
+                    StreamWriter sw = File.CreateText(FILE_NAME);
+                    sw.WriteLine("[" + DateTime.Now.ToString() + "][" + Node + "]：" + message);
+                    sw.Close();
+                }
+            }catch
+            {
+                
+            }
+           
+        }
+
+
+    }
+}
