@@ -93,30 +93,24 @@ namespace QCHAT_Code
                     bParaList = Encoding.Default.GetBytes(sBuilder.ToString());
                     webreq.ContentLength = bParaList.Length;
 
-                    // Writing the body happens outside the try, so failures here propagate to the
-                    // caller instead of becoming a returned message.
-                    Stream newStream = webreq.GetRequestStream();
-                    newStream.Write(bParaList, 0, bParaList.Length);
-                    newStream.Close();
                 }
                 else
                     webreq.ContentLength = 0;
 
                 try
                 {
-                    WebResponse webres = webreq.GetResponse();
-                    Stream myret = webres.GetResponseStream();
-                    byte[] buf = new byte[512];
-                    // The response is read in 512-byte chunks and each chunk is decoded
-                    // separately; a double-byte gb2312 character split across a chunk boundary can
-                    // decode incorrectly.
-                    int size = myret.Read(buf, 0, 512);
-                    while (size > 0)
+                    // Writing the body is inside the try, so a server that can't be reached gives
+                    // the message as every other failure does.
+                    if (bParaList != null)
                     {
-                        Encoding enc = Encoding.GetEncoding("gb2312");
-                        result += enc.GetString(buf, 0, size);
-                        size = myret.Read(buf, 0, 512);
+                        Stream newStream = webreq.GetRequestStream();
+                        newStream.Write(bParaList, 0, bParaList.Length);
+                        newStream.Close();
                     }
+                    WebResponse webres = webreq.GetResponse();
+                    // The answer is decoded as a whole, as in GET, so no gb2312 character is split.
+                    StreamReader sr = new StreamReader(webres.GetResponseStream(), Encoding.GetEncoding("gb2312"));
+                    result = sr.ReadToEnd();
                     return result;
                 }
                 catch (Exception ee)

@@ -215,7 +215,7 @@ namespace QCHAT_Code
             {
                 // Row 1 supplies the server, row 0 the user id and row 2 the password, each from
                 // column 1; the database name is fixed.
-                sqlssrver = "server=" + systerm.newpwd.getOld(Rdb(1, 1), 1) + ";database=QCHAT2010;uid=" + systerm.newpwd.getOld(Rdb(0, 1), 1) + ";pwd=" + systerm.newpwd.getOld(Rdb(2, 1), 1);
+                sqlssrver = "server=" + Myfuncation.qcreplace(Rdb(1, 1), 1) + ";database=QCHAT2010;uid=" + Myfuncation.qcreplace(Rdb(0, 1), 1) + ";pwd=" + Myfuncation.qcreplace(Rdb(2, 1), 1);
                 result= sqlssrver;
             }
             catch (Exception ee)

@@ -38,10 +38,10 @@ namespace QCHAT_Code
             try
             {
                 // Rows 1, 0 and 2 of column 1 give the server, login and password. Each passes
-                // through Decode and then getOld(..., 2). The database name is fixed.
-                string configuse = "server=" + systerm.newpwd.getOld(Rdb2(1, 1), 2) + ";database=QCHAT2010;"
-                + "uid=" + systerm.newpwd.getOld(Rdb2(0, 1), 2) + ";"
-                + "pwd=" + systerm.newpwd.getOld(Rdb2(2, 1), 2) + "";
+                // through Decode and then Myfuncation.qcreplace(..., 2). The database name is fixed.
+                string configuse = "server=" + Myfuncation.qcreplace(Rdb2(1, 1), 2) + ";database=QCHAT2010;"
+                + "uid=" + Myfuncation.qcreplace(Rdb2(0, 1), 2) + ";"
+                + "pwd=" + Myfuncation.qcreplace(Rdb2(2, 1), 2) + "";
                 return configuse;
             }
             catch (Exception e)
