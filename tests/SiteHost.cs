@@ -38,6 +38,20 @@ namespace QCHAT_Code.Tests
             }
         }
 
+        /// <summary>
+        /// Edits a file of this site's copy, e.g. a node of config.config.
+        /// </summary>
+        public void Replace(string file, string from, string to)
+        {
+            string path = Path.Combine(Dir, file);
+            string text = File.ReadAllText(path);
+            if (!text.Contains(from))
+            {
+                throw new ArgumentException(from + " is not in " + file);
+            }
+            File.WriteAllText(path, text.Replace(from, to));
+        }
+
         public object Run(Func<object> job)
         {
             Begin("");
