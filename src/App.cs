@@ -41,8 +41,7 @@ namespace QCHAT_Code
             set { s4_money_vip3 = value; }
         }
         /// <summary>
-        /// Minutes shown for code 1000 ("包时 N 分钟"). It is loaded with Convert.ToInt16, so a stored
-        /// value beyond -32768..32767 makes the whole load fail, even though the property is int.
+        /// Minutes shown for code 1000 ("包时 N 分钟"), loaded with Convert.ToInt32.
         /// </summary>
         int s5_sktime;
         public int S5_sktime
@@ -51,8 +50,7 @@ namespace QCHAT_Code
             set { s5_sktime = value; }
         }
         /// <summary>
-        /// Days shown for code 2000. S7 and S8 do the same for 2001 and 2002, with the same Int16
-        /// limit at load.
+        /// Days shown for code 2000. S7 and S8 do the same for 2001 and 2002.
         /// </summary>
         int s6_vip1days;
         public int S6_vip1days
@@ -97,7 +95,7 @@ namespace QCHAT_Code
             set { s11_stopip = value; }
         }
         /// <summary>
-        /// Converted with ToInt32, unlike the day and minute counts, so the full int range loads.
+        /// Converted with ToInt32, like the day and minute counts, so the full int range loads.
         /// </summary>
         int s12_pointline;
         public int S12_pointline

@@ -56,10 +56,10 @@ namespace QCHAT_Code
                         App.serverSet.S2_money_vip1 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip1"]);
                         App.serverSet.S3_money_vip2 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip2"]);
                         App.serverSet.S4_money_vip3 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip3"]);
-                        App.serverSet.S5_sktime = Convert.ToInt16(dsConfig.Tables[0].Rows[0]["sktime"]);
-                        App.serverSet.S6_vip1days = Convert.ToInt16(dsConfig.Tables[0].Rows[0]["vip1days"]);
-                        App.serverSet.S7_vip2days = Convert.ToInt16(dsConfig.Tables[0].Rows[0]["vip2days"]);
-                        App.serverSet.S8_vip3days = Convert.ToInt16(dsConfig.Tables[0].Rows[0]["vip3days"]);
+                        App.serverSet.S5_sktime = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["sktime"]);
+                        App.serverSet.S6_vip1days = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["vip1days"]);
+                        App.serverSet.S7_vip2days = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["vip2days"]);
+                        App.serverSet.S8_vip3days = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["vip3days"]);
                         if (dsConfig.Tables[0].Rows[0]["svip0"].ToString() == "1")
                         {
                             App.serverSet.S9_songvip0 = true;

@@ -15,12 +15,17 @@ namespace QCHAT_Code
         { }
 
         /// <summary>
-        /// Both statics are built once, when the type initialises. vipmoney copies the prices at
-        /// that moment and never refreshes them, so checkmoney and checkmoneysm keep those first
-        /// values even after App.serverSet reloads. If that first load failed, the prices stay 0.
+        /// Both are built on each use, so they read through the 10-second caches of App.clientSet
+        /// and App.serverSet and see a changed setting, or a load that failed before, once reloaded.
         /// </summary>
-        static Myconfig my = new Myconfig();
-        static GetServerSet vipmoney = new GetServerSet();
+        static Myconfig my
+        {
+            get { return new Myconfig(); }
+        }
+        static GetServerSet vipmoney
+        {
+            get { return new GetServerSet(); }
+        }
         /// <summary>
         /// Same code-to-procedure mapping as AdmConfig.checkpay. Both copies must change together.
         /// </summary>
@@ -159,7 +164,7 @@ namespace QCHAT_Code
 
         public static string isgetvipgirlid(string moneytype)
         {
-            // This local shadows the static Myconfig field of the same name.
+            // This local shadows the static Myconfig property of the same name.
             MyCache my = new MyCache();
             string getvipsession = "";
             // The "isvipgirl" session value is returned only for codes 2000, 2001 and 2002. Every

@@ -6,6 +6,7 @@ namespace QCHAT_Code.Tests
     /// <summary>
     /// Jobs 2, 3, 4 and 17, and the 3000-3006 prices of job 16: the settings files in site/.
     /// </summary>
+    [Collection("database")]
     public class SiteTests
     {
         SiteHost site = SiteHost.Create();
