@@ -92,7 +92,6 @@ namespace QCHAT_Code
                     // yields one byte per character and ContentLength matches what is written.
                     bParaList = Encoding.Default.GetBytes(sBuilder.ToString());
                     webreq.ContentLength = bParaList.Length;
-
                 }
                 else
                     webreq.ContentLength = 0;
