@@ -106,10 +106,13 @@ namespace QCHAT_Code.Tests
     public class StandInDownTests
     {
         [Fact]
-        public void AProcedureCallWithTheDatabaseDownGivesMinusOneAndIsLogged()
+        public void ProcedureCallsWithTheDatabaseDownGiveTheirFailureValuesAndAreLogged()
         {
             SiteHost site = SiteHost.Create();
-            Assert.Equal(-1, site.Run(() => Stored.QC_O2("o1", 1, "d1")));
+            // The same server, 127.0.0.1,1433, with "Connect Timeout=2" so each call gives up soon.
+            site.Replace("QCHATWEB.config", "3C0856E767E77CC181C281D372C09F", "3C0856E767E77CC181C281D372C09FB08281859E6ABD5D1C0A16EF3FDF25F35CE0");
+            object[] r = (object[])site.Run(() => new object[] { Stored.QC_O2("o1", 1, "d1"), Stored.QC_51(1, "", "", 1, 1), Stored.QC_52(1, "", "", 1) });
+            Assert.Equal(new object[] { -1, null, 0 }, r);
             Assert.Contains("[Stored]：System.Data.SqlClient.SqlException", site.Log);
         }
     }
