@@ -54,20 +54,14 @@ namespace QCHAT_Code.Tests
 
         public object Run(Func<object> job)
         {
-            Begin("");
+            Begin();
             return job();
         }
 
-        public object Run(string query, Func<object> job)
-        {
-            Begin(query);
-            return job();
-        }
-
-        void Begin(string query)
+        void Begin()
         {
             Output = new StringWriter();
-            HttpContext context = new HttpContext(new SimpleWorkerRequest("default.aspx", query, Output));
+            HttpContext context = new HttpContext(new SimpleWorkerRequest("default.aspx", "", Output));
             SessionStateUtility.AddHttpSessionStateToContext(context, new HttpSessionStateContainer("test", new SessionStateItemCollection(),
                 new HttpStaticObjectsCollection(), 20, true, HttpCookieMode.UseCookies, SessionStateMode.InProc, false));
             context.ApplicationInstance = new HttpApplication();
