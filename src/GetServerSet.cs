@@ -35,11 +35,15 @@ namespace QCHAT_Code
             {
                 // A cache older than 10 seconds is discarded. For example, a load stamped 12:00:00
                 // is reused until 12:00:10 and reloaded after that.
-                if (App.serverSet != null && Myfuncation.DateDiff(Myfuncation.DateInterval.Second, App.serverSet.S15_updateTime, DateTime.Now) > 10)
+                // The shared cache is read once, so another request that discards or replaces it
+                // meanwhile does not change what this construction copies.
+                AppServerMode serverSet = App.serverSet;
+                if (serverSet != null && Myfuncation.DateDiff(Myfuncation.DateInterval.Second, serverSet.S15_updateTime, DateTime.Now) > 10)
                 {
                     App.serverSet = null;
+                    serverSet = null;
                 }
-                if (App.serverSet == null)
+                if (serverSet == null)
                 {
                     QCDB mydb = new QCDB();
                     string SqlConfig = "select top 1 vip0,vip1,vip2,vip3,sktime,vip1days,vip2days,vip3days,svip0,bd,stopip,pointline,onezfID,onezfMD5 from Q_System_info";
@@ -48,47 +52,48 @@ namespace QCHAT_Code
                     // logs it, leaving every field at its default.
                     if (dsConfig.Tables[0].Rows.Count > 0)
                     {
-                        // serverSet is published before its fields are filled. If a conversion
-                        // throws, the partly filled object keeps DateTime.MinValue as its time, so
-                        // the next construction discards and reloads it.
-                        App.serverSet = new AppServerMode();
-                        App.serverSet.S1_money_vip0 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip0"]);
-                        App.serverSet.S2_money_vip1 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip1"]);
-                        App.serverSet.S3_money_vip2 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip2"]);
-                        App.serverSet.S4_money_vip3 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip3"]);
-                        App.serverSet.S5_sktime = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["sktime"]);
-                        App.serverSet.S6_vip1days = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["vip1days"]);
-                        App.serverSet.S7_vip2days = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["vip2days"]);
-                        App.serverSet.S8_vip3days = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["vip3days"]);
+                        // serverSet is published only once its fields are filled, so no request
+                        // copies a partly filled one. If a conversion throws, nothing is published
+                        // and the next construction loads again.
+                        serverSet = new AppServerMode();
+                        serverSet.S1_money_vip0 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip0"]);
+                        serverSet.S2_money_vip1 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip1"]);
+                        serverSet.S3_money_vip2 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip2"]);
+                        serverSet.S4_money_vip3 = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["vip3"]);
+                        serverSet.S5_sktime = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["sktime"]);
+                        serverSet.S6_vip1days = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["vip1days"]);
+                        serverSet.S7_vip2days = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["vip2days"]);
+                        serverSet.S8_vip3days = Convert.ToInt32(dsConfig.Tables[0].Rows[0]["vip3days"]);
                         if (dsConfig.Tables[0].Rows[0]["svip0"].ToString() == "1")
                         {
-                            App.serverSet.S9_songvip0 = true;
+                            serverSet.S9_songvip0 = true;
                         }
-                        App.serverSet.S10_cpsbd = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["bd"]);
-                        App.serverSet.S11_stopip = dsConfig.Tables[0].Rows[0]["stopip"].ToString();
-                        App.serverSet.S12_pointline =Convert.ToInt32(dsConfig.Tables[0].Rows[0]["pointline"]);
-                        App.serverSet.S13_onezfID = dsConfig.Tables[0].Rows[0]["onezfID"].ToString();
-                        App.serverSet.S14_onezfMD5 = dsConfig.Tables[0].Rows[0]["onezfMD5"].ToString();
-                        App.serverSet.S15_updateTime = DateTime.Now;
+                        serverSet.S10_cpsbd = Convert.ToDouble(dsConfig.Tables[0].Rows[0]["bd"]);
+                        serverSet.S11_stopip = dsConfig.Tables[0].Rows[0]["stopip"].ToString();
+                        serverSet.S12_pointline =Convert.ToInt32(dsConfig.Tables[0].Rows[0]["pointline"]);
+                        serverSet.S13_onezfID = dsConfig.Tables[0].Rows[0]["onezfID"].ToString();
+                        serverSet.S14_onezfMD5 = dsConfig.Tables[0].Rows[0]["onezfMD5"].ToString();
+                        serverSet.S15_updateTime = DateTime.Now;
+                        App.serverSet = serverSet;
                     }
                     // Cleared and disposed whether or not a row was found.
                     dsConfig.Clear();
                     dsConfig.Dispose();
                 }
-                this.money_vip0 = App.serverSet.S1_money_vip0;
-                this.money_vip1 = App.serverSet.S2_money_vip1;
-                this.money_vip2 = App.serverSet.S3_money_vip2;
-                this.money_vip3 = App.serverSet.S4_money_vip3;
-                this.sktime = App.serverSet.S5_sktime;
-                this.vip1days = App.serverSet.S6_vip1days;
-                this.vip2days = App.serverSet.S7_vip2days;
-                this.vip3days = App.serverSet.S8_vip3days;
-                this.songvip0 = App.serverSet.S9_songvip0;
-                this.cpsbd = App.serverSet.S10_cpsbd;
-                this.stopip = App.serverSet.S11_stopip;
-                this.pointline = App.serverSet.S12_pointline;
-                this.onezfID = App.serverSet.S13_onezfID;
-                this.onezfMD5 = App.serverSet.S14_onezfMD5;
+                this.money_vip0 = serverSet.S1_money_vip0;
+                this.money_vip1 = serverSet.S2_money_vip1;
+                this.money_vip2 = serverSet.S3_money_vip2;
+                this.money_vip3 = serverSet.S4_money_vip3;
+                this.sktime = serverSet.S5_sktime;
+                this.vip1days = serverSet.S6_vip1days;
+                this.vip2days = serverSet.S7_vip2days;
+                this.vip3days = serverSet.S8_vip3days;
+                this.songvip0 = serverSet.S9_songvip0;
+                this.cpsbd = serverSet.S10_cpsbd;
+                this.stopip = serverSet.S11_stopip;
+                this.pointline = serverSet.S12_pointline;
+                this.onezfID = serverSet.S13_onezfID;
+                this.onezfMD5 = serverSet.S14_onezfMD5;
             }
             catch (Exception e)
             {

@@ -35,73 +35,78 @@ namespace QCHAT_Code
         {
             try
             {
-                if (App.clientSet != null)
+                // The shared cache is read once, so another request that discards or replaces it
+                // meanwhile does not change what this construction copies.
+                AppClientMode clientSet = App.clientSet;
+                if (clientSet != null)
                 {
-                    if (Myfuncation.DateDiff(Myfuncation.DateInterval.Second, App.clientSet.UpdateTime, DateTime.Now) > 10)
+                    if (Myfuncation.DateDiff(Myfuncation.DateInterval.Second, clientSet.UpdateTime, DateTime.Now) > 10)
                     {
                         // Clearing the cache here makes the block below reload it on this call.
                         App.clientSet = null;
+                        clientSet = null;
                     }
                 }
 
-                if (App.clientSet == null)
+                if (clientSet == null)
                 {
-                    App.clientSet = new AppClientMode();
+                    clientSet = new AppClientMode();
                     string URL = HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/") + "config.config";
                     XmlDocument xmlDoc = new XmlDocument();
                     xmlDoc.Load(URL);
 
                     XmlNode xmlNode = xmlDoc.SelectSingleNode("root");
 
-                    App.clientSet.theTel = Myfuncation.Decode(xmlNode.SelectSingleNode("ServerTel").InnerText).Trim();
-                    App.clientSet.theQQ = Myfuncation.Decode(xmlNode.SelectSingleNode("ServerQQ").InnerText).Trim();
-                    App.clientSet.cpsUrl = Myfuncation.Decode(xmlNode.SelectSingleNode("CPSDomain").InnerText).Trim();
-                    App.clientSet.webUrl = Myfuncation.Decode(xmlNode.SelectSingleNode("WebUrl").InnerText).Trim();
+                    clientSet.theTel = Myfuncation.Decode(xmlNode.SelectSingleNode("ServerTel").InnerText).Trim();
+                    clientSet.theQQ = Myfuncation.Decode(xmlNode.SelectSingleNode("ServerQQ").InnerText).Trim();
+                    clientSet.cpsUrl = Myfuncation.Decode(xmlNode.SelectSingleNode("CPSDomain").InnerText).Trim();
+                    clientSet.webUrl = Myfuncation.Decode(xmlNode.SelectSingleNode("WebUrl").InnerText).Trim();
                     string sendpointstr = Myfuncation.Decode(xmlNode.SelectSingleNode("SendPoint").InnerText).Trim();
                     // An empty SendPoint means 0; any other value must parse as a 16-bit integer.
                     if (sendpointstr != "")
-                        App.clientSet.sendPoint = Convert.ToInt16(sendpointstr);
+                        clientSet.sendPoint = Convert.ToInt16(sendpointstr);
                     else
-                        App.clientSet.sendPoint = 0;
-                    App.clientSet.webKey = Myfuncation.Decode(xmlNode.SelectSingleNode("WebKey").InnerText).Trim();
-                    App.clientSet.MoneyStr = Myfuncation.Decode(xmlNode.SelectSingleNode("Payment").InnerText).Trim();
-                    // mypay reads App.clientSet.MoneyStr, so Payment must be assigned first.
-                    App.clientSet.Pay = mypay();
-                    App.clientSet.webTitle = Myfuncation.Decode(xmlNode.SelectSingleNode("WebTitle").InnerText).Trim();
-                    App.clientSet.cpsTitle = Myfuncation.Decode(xmlNode.SelectSingleNode("CPSTitle").InnerText).Trim();
-                    App.clientSet.cpsQQ = Myfuncation.Decode(xmlNode.SelectSingleNode("CPSQQ").InnerText).Trim();
-                    App.clientSet.cpsCheck = Myfuncation.Decode(xmlNode.SelectSingleNode("CPSCHECK").InnerText).Trim();
+                        clientSet.sendPoint = 0;
+                    clientSet.webKey = Myfuncation.Decode(xmlNode.SelectSingleNode("WebKey").InnerText).Trim();
+                    clientSet.MoneyStr = Myfuncation.Decode(xmlNode.SelectSingleNode("Payment").InnerText).Trim();
+                    // mypay splits MoneyStr, so Payment must be assigned first.
+                    clientSet.Pay = mypay(clientSet.MoneyStr);
+                    clientSet.webTitle = Myfuncation.Decode(xmlNode.SelectSingleNode("WebTitle").InnerText).Trim();
+                    clientSet.cpsTitle = Myfuncation.Decode(xmlNode.SelectSingleNode("CPSTitle").InnerText).Trim();
+                    clientSet.cpsQQ = Myfuncation.Decode(xmlNode.SelectSingleNode("CPSQQ").InnerText).Trim();
+                    clientSet.cpsCheck = Myfuncation.Decode(xmlNode.SelectSingleNode("CPSCHECK").InnerText).Trim();
 
                     // PayChannel and SuccessOrder have no empty-value fallback; a blank or missing
                     // node throws and stops the rest of the load.
-                    App.clientSet.PayChannel = Convert.ToInt16(xmlNode.SelectSingleNode("PayChannel").InnerText.Trim());
-                    App.clientSet.SuccessOrder = Convert.ToInt16(xmlNode.SelectSingleNode("SuccessOrder").InnerText.Trim());
-                    App.clientSet.PaymentKey = xmlNode.SelectSingleNode("PaymentKey").InnerText.Trim();
-                    App.clientSet.PaymentURL = xmlNode.SelectSingleNode("PaymentURL").InnerText.Trim();
-                    App.clientSet.CallBackURL = xmlNode.SelectSingleNode("CallBackURL").InnerText.Trim();
+                    clientSet.PayChannel = Convert.ToInt16(xmlNode.SelectSingleNode("PayChannel").InnerText.Trim());
+                    clientSet.SuccessOrder = Convert.ToInt16(xmlNode.SelectSingleNode("SuccessOrder").InnerText.Trim());
+                    clientSet.PaymentKey = xmlNode.SelectSingleNode("PaymentKey").InnerText.Trim();
+                    clientSet.PaymentURL = xmlNode.SelectSingleNode("PaymentURL").InnerText.Trim();
+                    clientSet.CallBackURL = xmlNode.SelectSingleNode("CallBackURL").InnerText.Trim();
 
-                    // The timestamp is set last, so a failed load leaves UpdateTime at its default
-                    // and the next call retries.
-                    App.clientSet.UpdateTime = DateTime.Now;
+                    // The settings are published only once loaded, so no request copies a partly
+                    // loaded set, and after a failed load the next call retries.
+                    clientSet.UpdateTime = DateTime.Now;
+                    App.clientSet = clientSet;
                 }
 
-                thetel = App.clientSet.theTel;
-                theqq = App.clientSet.theQQ;
-                cpsurl = App.clientSet.cpsUrl;
-                weburl = App.clientSet.webUrl;
-                sendpoint = App.clientSet.sendPoint;
-                webkey = App.clientSet.webKey;
-                pay = App.clientSet.Pay;
-                moneyStr = App.clientSet.MoneyStr;
-                webtitle = App.clientSet.webTitle;
-                cpstitle = App.clientSet.cpsTitle;
-                cpsqq = App.clientSet.cpsQQ;
-                cpscheck = App.clientSet.cpsCheck;
-                PayChannel = App.clientSet.PayChannel;
-                SuccessOrder = App.clientSet.SuccessOrder;
-                PaymentKey = App.clientSet.PaymentKey;
-                PaymentURL = App.clientSet.PaymentURL;
-                CallBackURL = App.clientSet.CallBackURL;
+                thetel = clientSet.theTel;
+                theqq = clientSet.theQQ;
+                cpsurl = clientSet.cpsUrl;
+                weburl = clientSet.webUrl;
+                sendpoint = clientSet.sendPoint;
+                webkey = clientSet.webKey;
+                pay = clientSet.Pay;
+                moneyStr = clientSet.MoneyStr;
+                webtitle = clientSet.webTitle;
+                cpstitle = clientSet.cpsTitle;
+                cpsqq = clientSet.cpsQQ;
+                cpscheck = clientSet.cpsCheck;
+                PayChannel = clientSet.PayChannel;
+                SuccessOrder = clientSet.SuccessOrder;
+                PaymentKey = clientSet.PaymentKey;
+                PaymentURL = clientSet.PaymentURL;
+                CallBackURL = clientSet.CallBackURL;
             }
             catch (Exception ee)
             {
@@ -164,14 +169,14 @@ namespace QCHAT_Code
         /// Payment is a comma-separated list of seven integers mapped in order to M3000 through
         /// M3006, e.g. "10,20,30,50,100,200,500".
         /// </summary>
-        private static payMode mypay()
+        private static payMode mypay(string MoneyStr)
         {
             payMode s = new payMode();
 
             try
             {
                 string[] list;
-                list = App.clientSet.MoneyStr.Split(',');
+                list = MoneyStr.Split(',');
                 s.M3000 = Convert.ToInt16(list[0]);
                 s.M3001 = Convert.ToInt16(list[1]);
                 s.M3002 = Convert.ToInt16(list[2]);

@@ -1,6 +1,8 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Threading;
+using System.Web;
 using Xunit;
 
 namespace QCHAT_Code.Tests
@@ -57,6 +59,56 @@ namespace QCHAT_Code.Tests
                     "[" + s.stopip + "]," + s.pointline + "," + s.onezfID + "," + s.onezfMD5, App.serverSet.S2_money_vip1.ToString() };
             });
             Assert.Equal(new string[] { "10,50,100,200", "60,30,90,365", "True,0.5", "[],100,10001,qchatmd5key", "50" }, r);
+            Assert.Equal("", site.Log);
+        }
+
+        [Fact]
+        public void RequestsThatLoadTheSettingsAtOnceAllGetThemWhole()
+        {
+            string wrong = (string)site.Run(() =>
+            {
+                HttpContext context = HttpContext.Current;
+                string seen = "";
+                for (int round = 0; round < 200; round++)
+                {
+                    // Even rounds load the web settings, odd rounds the system settings, each from
+                    // an empty cache by eight requests started one after another.
+                    App.clientSet = null;
+                    App.serverSet = null;
+                    Func<string> load = () => new Myconfig().webtitle;
+                    string want = "QCHAT 聊天";
+                    if (round % 2 == 1)
+                    {
+                        load = () => new GetServerSet().money_vip1.ToString();
+                        want = "50";
+                    }
+                    Thread[] requests = new Thread[8];
+                    string[] got = new string[requests.Length];
+                    for (int t = 0; t < requests.Length; t++)
+                    {
+                        int n = t;
+                        requests[n] = new Thread(() =>
+                        {
+                            HttpContext.Current = context;
+                            got[n] = load();
+                        });
+                        requests[n].Start();
+                    }
+                    foreach (Thread request in requests)
+                    {
+                        request.Join();
+                    }
+                    foreach (string answer in got)
+                    {
+                        if (answer != want)
+                        {
+                            seen += "[" + answer + "]";
+                        }
+                    }
+                }
+                return seen;
+            });
+            Assert.Equal("", wrong);
             Assert.Equal("", site.Log);
         }
 
