@@ -114,7 +114,7 @@ namespace QCHAT_Code
             {
                 DataSql DS = new DataSql();
                 SqlParameter[] parms = {
-			DS.MakeInParam("@orderid",SqlDbType.VarChar,12,orderid),
+			DS.MakeInParam("@orderid",SqlDbType.VarChar,32,orderid),
 			DS.MakeOutParam("@i",SqlDbType.Int,4)};
                 DS.RunProc("QC_O4", parms);
                 return Convert.ToInt32(parms[1].Value);

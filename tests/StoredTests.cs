@@ -90,11 +90,13 @@ namespace QCHAT_Code.Tests
                 AdmConfig.checkpay("1000", "c1000");
                 dbclass.checkpay("2002", "c2002");
                 dbclass.checkpay(null, "cnull");
+                AdmConfig.checkpay("3006", "c3006-20261213215723");
                 return null;
             });
             Assert.Equal("2|2", db.Sql("select Qlevle||'|'||paytype from QC_O3 where orderid='c1000'"));
             Assert.Equal("5|5", db.Sql("select Qlevle||'|'||paytype from QC_O3 where orderid='c2002'"));
             Assert.Equal("1", db.Sql("select count(*) from QC_O4 where orderid='cnull'"));
+            Assert.Equal("1", db.Sql("select count(*) from QC_O4 where orderid='c3006-20261213215723'"));
             DateTime payover = DateTime.Parse(db.Sql("select payover from QC_O3 where orderid='c1000'"));
             Assert.InRange(payover, DateTime.Now.AddMinutes(59), DateTime.Now.AddMinutes(60));
         }
