@@ -17,7 +17,10 @@ namespace QCHAT_Code
         /// <summary>
         /// 记录日志的文件名
         /// </summary>
-        public static string FILE_NAME = HttpContext.Current.Server.MapPath("~/logs") + "//" + DateTime.Now.ToString("MMdd") + ".log";
+        public static string FILE_NAME
+        {
+            get { return HttpContext.Current.Server.MapPath("~/logs") + "//" + DateTime.Now.ToString("MMdd") + ".log"; }
+        }
 
 
         /// <summary>
@@ -30,18 +33,20 @@ namespace QCHAT_Code
             {
                 if (File.Exists(FILE_NAME))
                 {
-                    StreamWriter sr = File.AppendText(FILE_NAME);
-                    // The separator line is written only when appending, not at the top of a new
-                    // file.
-                    sr.WriteLine("------------------------------------");
-                    sr.WriteLine("[" + DateTime.Now.ToString() + "][" + Node + "]：" + message);
-                    sr.Close();
+                    using (StreamWriter sr = File.AppendText(FILE_NAME))
+                    {
+                        // The separator line is written only when appending, not at the top of a new
+                        // file.
+                        sr.WriteLine("------------------------------------");
+                        sr.WriteLine("[" + DateTime.Now.ToString() + "][" + Node + "]：" + message);
+                    }
                 }
                 else
                 {
-                    StreamWriter sw = File.CreateText(FILE_NAME);
-                    sw.WriteLine("[" + DateTime.Now.ToString() + "][" + Node + "]：" + message);
-                    sw.Close();
+                    using (StreamWriter sw = File.CreateText(FILE_NAME))
+                    {
+                        sw.WriteLine("[" + DateTime.Now.ToString() + "][" + Node + "]：" + message);
+                    }
                 }
             }catch
             {
