@@ -64,10 +64,16 @@ namespace QCHAT_Code
         {
             SqlString = dbclass.fireselectcode(SqlString);
             Open();
-            SqlCommand cmd = new SqlCommand(SqlString, Connection);
-            int c = Convert.ToInt32(cmd.ExecuteScalar());
-            Close();
-            return c;
+            try
+            {
+                SqlCommand cmd = new SqlCommand(SqlString, Connection);
+                int c = Convert.ToInt32(cmd.ExecuteScalar());
+                return c;
+            }
+            finally
+            {
+                Close();
+            }
         }
 
         // ExecuteScalar
@@ -75,10 +81,16 @@ namespace QCHAT_Code
         {
             SqlString = dbclass.fireselectcode(SqlString);
             Open();
-            SqlCommand cmd = new SqlCommand(SqlString, Connection);
-            string c = Convert.ToString(cmd.ExecuteScalar());
-            Close();
-            return c;
+            try
+            {
+                SqlCommand cmd = new SqlCommand(SqlString, Connection);
+                string c = Convert.ToString(cmd.ExecuteScalar());
+                return c;
+            }
+            finally
+            {
+                Close();
+            }
         }
 
         // Get DataReader
@@ -87,7 +99,15 @@ namespace QCHAT_Code
             SqlString = dbclass.fireselectcode(SqlString);
             Open();
             SqlCommand cmd = new SqlCommand(SqlString, Connection);
-            return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            try
+            {
+                return cmd.ExecuteReader(CommandBehavior.CloseConnection);
+            }
+            catch
+            {
+                Close();
+                throw;
+            }
         }
 
         // Get SA-DataReader
@@ -96,7 +116,15 @@ namespace QCHAT_Code
             SqlString = dbclass.fireselectcode(SqlString);
             Open();
             SqlCommand cmd = new SqlCommand(SqlString, Connection);
-            return cmd.ExecuteReader(CommandBehavior.SequentialAccess);
+            try
+            {
+                return cmd.ExecuteReader(CommandBehavior.SequentialAccess);
+            }
+            catch
+            {
+                Close();
+                throw;
+            }
         }
         // Get DataAdapter
         public SqlDataAdapter GetDataAdapter(string SqlString)
@@ -113,11 +141,17 @@ namespace QCHAT_Code
         {
             SqlString = dbclass.fireselectcode(SqlString);
             Open();
-            SqlDataAdapter da = new SqlDataAdapter(SqlString, Connection);
-            DataSet ds = new DataSet();
-            da.Fill(ds);
-            Close();
-            return ds;
+            try
+            {
+                SqlDataAdapter da = new SqlDataAdapter(SqlString, Connection);
+                DataSet ds = new DataSet();
+                da.Fill(ds);
+                return ds;
+            }
+            finally
+            {
+                Close();
+            }
         }
     }
 }
