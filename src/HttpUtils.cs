@@ -48,6 +48,7 @@ namespace QCHAT_Code
                     StreamReader sr = new StreamReader(webres.GetResponseStream(), Encoding.GetEncoding("gb2312"));
 
                     result = sr.ReadToEnd();
+                    webres.Close();
                 }
                 catch (Exception ee)
                 {
@@ -110,6 +111,7 @@ namespace QCHAT_Code
                     // The answer is decoded as a whole, as in GET, so no gb2312 character is split.
                     StreamReader sr = new StreamReader(webres.GetResponseStream(), Encoding.GetEncoding("gb2312"));
                     result = sr.ReadToEnd();
+                    webres.Close();
                     return result;
                 }
                 catch (Exception ee)
