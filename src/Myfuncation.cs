@@ -41,7 +41,7 @@ namespace QCHAT_Code
         //验证电子邮件地址
         public static bool IsValidMail(string num)
         {
-            Regex reg = new Regex(@"\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*");
+            Regex reg = new Regex(@"^\w+([-+.]\w+)*@\w+([-.]\w+)*\.\w+([-.]\w+)*$");
             return reg.IsMatch(num);
         }
 
@@ -99,6 +99,7 @@ namespace QCHAT_Code
             catch (Exception e)
             {
                 Log.error("DataReader转DataTable", e.ToString());
+                dataReader.Close();
                 throw new Exception("转换出错!", e);
             }
         }
@@ -495,6 +496,7 @@ namespace QCHAT_Code
         /// <returns></returns>
         public static bool IsImageEx(string fileName)
         {
+            if (fileName.LastIndexOf('.') == -1) return false;
             string fileEx = fileName.Substring(fileName.LastIndexOf('.')).ToLower();
             List<string> imageEx = new List<string>();
             imageEx.Add(".jpg");
