@@ -8,7 +8,8 @@ using Xunit;
 namespace QCHAT_Code.Tests
 {
     /// <summary>
-    /// Jobs 12 to 16 on the SQL Server stand-in.
+    /// System settings, SQL queries, stored procedures, paid orders and recharge prices on the SQL
+    /// Server stand-in.
     /// </summary>
     [Collection("database")]
     public class DatabaseTests

@@ -5,7 +5,7 @@ using Xunit;
 namespace QCHAT_Code.Tests
 {
     /// <summary>
-    /// Jobs 7, 8 and 9: text checks and filters, passwords and codes, date difference.
+    /// Text checks and filters, passwords and codes, and the date difference.
     /// </summary>
     public class HelperTests
     {

@@ -8,7 +8,7 @@ using Xunit;
 namespace QCHAT_Code.Tests
 {
     /// <summary>
-    /// Job 11: HttpUtils.SendRequest against a local server on 127.0.0.1 that answers in gb2312.
+    /// HttpUtils.SendRequest against a local server on 127.0.0.1 that answers in gb2312.
     /// </summary>
     public class HttpUtilsTests : IDisposable
     {

@@ -7,7 +7,7 @@ using Xunit;
 namespace QCHAT_Code.Tests
 {
     /// <summary>
-    /// Jobs that live on the page's request: the error log, cookies, session and page alerts.
+    /// What lives on the page's request: the error log, cookies, session and page alerts.
     /// </summary>
     public class RequestTests
     {

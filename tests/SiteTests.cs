@@ -4,7 +4,8 @@ using Xunit;
 namespace QCHAT_Code.Tests
 {
     /// <summary>
-    /// Jobs 2, 3, 4 and 17, and the 3000-3006 prices of job 16: the settings files in site/.
+    /// Web settings, single settings, connection strings, the site id and the 3000-3006 prices: the
+    /// settings files in site/.
     /// </summary>
     [Collection("database")]
     public class SiteTests

@@ -6,7 +6,7 @@ using Xunit;
 namespace QCHAT_Code.Tests
 {
     /// <summary>
-    /// Jobs 14 and 15: stored procedures through DataSql, and completing a paid order.
+    /// Stored procedures through DataSql, and completing a paid order.
     /// </summary>
     [Collection("database")]
     public class StoredTests
