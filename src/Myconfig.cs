@@ -200,12 +200,10 @@ namespace QCHAT_Code
             try
             {
                 //数据库连接字符串
-                string web1 = HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/") + "QCHATWEB.config";
+                string configpath = HttpContext.Current.Server.MapPath(HttpContext.Current.Request.ApplicationPath + "/") + "QCHATWEB.config";
                 DataSet QCHATWEB = new DataSet();
-                QCHATWEB.ReadXml(web1);
-                string ds = "";
-                ds = Myfuncation.Decode(QCHATWEB.Tables[1].Rows[R1][R2].ToString());
-                return ds;
+                QCHATWEB.ReadXml(configpath);
+                return Myfuncation.Decode(QCHATWEB.Tables[1].Rows[R1][R2].ToString());
             }
             catch (Exception ee)
             {
@@ -215,13 +213,12 @@ namespace QCHAT_Code
         }
         public static string readconn()
         {
-            string sqlssrver,result;
+            string result;
             try
             {
                 // Row 1 supplies the server, row 0 the user id and row 2 the password, each from
                 // column 1; the database name is fixed.
-                sqlssrver = "server=" + Myfuncation.qcreplace(Rdb(1, 1), 1) + ";database=QCHAT2010;uid=" + Myfuncation.qcreplace(Rdb(0, 1), 1) + ";pwd=" + Myfuncation.qcreplace(Rdb(2, 1), 1);
-                result= sqlssrver;
+                result = "server=" + Myfuncation.qcreplace(Rdb(1, 1), 1) + ";database=QCHAT2010;uid=" + Myfuncation.qcreplace(Rdb(0, 1), 1) + ";pwd=" + Myfuncation.qcreplace(Rdb(2, 1), 1);
             }
             catch (Exception ee)
             {

@@ -26,10 +26,7 @@ namespace QCHAT_Code
                 + "QCHATADM.config";
             DataSet ds = new DataSet();
             ds.ReadXml(configpath);
-            string result = "";
-
-            result = Myfuncation.Decode(ds.Tables[1].Rows[R1][R2].ToString());
-            return result;
+            return Myfuncation.Decode(ds.Tables[1].Rows[R1][R2].ToString());
         }
                    #endregion readXmlAdm
         #region conn
@@ -39,10 +36,9 @@ namespace QCHAT_Code
             {
                 // Rows 1, 0 and 2 of column 1 give the server, login and password. Each passes
                 // through Decode and then Myfuncation.qcreplace(..., 2). The database name is fixed.
-                string configuse = "server=" + Myfuncation.qcreplace(Rdb2(1, 1), 2) + ";database=QCHAT2010;"
+                return "server=" + Myfuncation.qcreplace(Rdb2(1, 1), 2) + ";database=QCHAT2010;"
                 + "uid=" + Myfuncation.qcreplace(Rdb2(0, 1), 2) + ";"
                 + "pwd=" + Myfuncation.qcreplace(Rdb2(2, 1), 2) + "";
-                return configuse;
             }
             catch (Exception e)
             {
