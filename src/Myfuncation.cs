@@ -76,7 +76,7 @@ namespace QCHAT_Code
                 foreach (DataRow dataRow in objSchemaTable.Rows)
                 {
                     DataColumn dataColumn = new DataColumn();
-                    dataColumn.DataType = System.Type.GetType("System.String");
+                    dataColumn.DataType = typeof(string);
                     dataColumn.ColumnName = dataRow[0].ToString();
                     objDataTable.Columns.Add(dataColumn);
                 }
@@ -89,10 +89,8 @@ namespace QCHAT_Code
                         dataRow[i] = dataReader[i].ToString();
                     }
                     objDataTable.Rows.Add(dataRow);
-                    dataRow = null;
                 }
 
-                objSchemaTable = null;
                 dataReader.Close();
                 return objDataTable;
             }
@@ -123,12 +121,11 @@ namespace QCHAT_Code
         public static string Firecode(string str)
         {
             string words = "&‖#‖$‖|‖'‖;‖<‖>‖%20‖--‖==‖select‖update‖delete‖insert‖script‖drop‖truncate‖create‖everyone‖强奸‖死B‖口交‖肛交‖做爱‖作爱‖射精‖双P‖单P";
-            string b = words;
-            string[] bb = b.Split('‖');
+            string[] list = words.Split('‖');
 
-            for (int i = 0; i < bb.Length; i++)
+            for (int i = 0; i < list.Length; i++)
             {
-                str = myReplace(str, bb[i], "");
+                str = myReplace(str, list[i], "");
             }
             str = str.Replace("%", "％");
             return str;
@@ -137,12 +134,11 @@ namespace QCHAT_Code
         public static string Firebody(string str)
         {
             string words = "%20‖'‖--‖==‖select‖update‖delete‖insert‖script‖drop‖truncate‖create‖everyone‖强奸‖死B‖口交‖肛交‖做爱‖作爱‖射精‖双P‖单P";
-            string b = words;
-            string[] bb = b.Split('‖');
+            string[] list = words.Split('‖');
 
-            for (int i = 0; i < bb.Length; i++)
+            for (int i = 0; i < list.Length; i++)
             {
-                str = myReplace(str, bb[i], "");
+                str = myReplace(str, list[i], "");
             }
             str = str.Replace("%", "％");
             return str;
@@ -161,66 +157,57 @@ namespace QCHAT_Code
         //密码加密
         public static string Encrypt(string Password)
         {
-            string strReturn = "";
-
             //Create And Set Property For FormsAuthenticationTicket
             FormsAuthenticationTicket MyTicket = new FormsAuthenticationTicket
             (Password, true, 2);
 
             //Encrypt The Password And Return It
-            strReturn = FormsAuthentication.Encrypt(MyTicket).ToString();
-
-            return strReturn;
+            return FormsAuthentication.Encrypt(MyTicket);
         }
-        public static string qcreplace(string dd, int x)
+        public static string qcreplace(string str, int x)
         {
-            string w;
+            string key;
             if (x != 2)
             {
-                w = "eljqpjmnpoaz";
+                key = "eljqpjmnpoaz";
             }
             else
             {
-                w = "qvchjdsyhpok";
+                key = "qvchjdsyhpok";
             }
 
-            int wlen = w.Length;
-            int n = 0;
-            int g = 0;
-            int a = 0;
+            int keyLength = key.Length;
+            int keyIndex = 0;
+            int code = 0;
+            int value = 0;
             int i;
-            string mm = "";
-            string x1 = dd.Substring(0, 2);
-            int l = Convert.ToInt32(x1, 16);
-            string o = Convert.ToString(l, 10);
-            int uintkey = Convert.ToInt32(o);
+            string result = "";
+            int lastCode = Convert.ToInt32(str.Substring(0, 2), 16);
 
-            for (i = 2; i < dd.Length; i = i + 2)
+            for (i = 2; i < str.Length; i = i + 2)
             {
-                int h = Convert.ToInt32(dd.Substring(i, 2), 16);
-                string f = Convert.ToString(h, 10);
-                g = Convert.ToInt32(f);
-                if (n < wlen)
+                code = Convert.ToInt32(str.Substring(i, 2), 16);
+                if (keyIndex < keyLength)
                 {
-                    n = n + 1;
+                    keyIndex = keyIndex + 1;
                 }
                 else
                 {
-                    n = 1;
+                    keyIndex = 1;
                 }
-                a = g ^ w[n - 1];
-                if (a <= uintkey)
+                value = code ^ key[keyIndex - 1];
+                if (value <= lastCode)
                 {
-                    a = 255 + a - uintkey;
+                    value = 255 + value - lastCode;
                 }
                 else
                 {
-                    a = a - uintkey;
+                    value = value - lastCode;
                 }
-                mm = mm + ((char)a);
-                uintkey = g;
+                result = result + ((char)value);
+                lastCode = code;
             }
-            return mm;
+            return result;
         }
 
 
@@ -240,22 +227,22 @@ namespace QCHAT_Code
                     lngDateDiffValue = (long)TS.TotalHours;
                     break;
                 case DateInterval.Day:
-                    lngDateDiffValue = (long)TS.Days;
+                    lngDateDiffValue = TS.Days;
                     break;
                 case DateInterval.Week:
-                    lngDateDiffValue = (long)(TS.Days / 7);
+                    lngDateDiffValue = TS.Days / 7;
                     break;
                 case DateInterval.Month:
-                    lngDateDiffValue = (long)(TS.Days / 30);
+                    lngDateDiffValue = TS.Days / 30;
                     break;
                 case DateInterval.Quarter:
-                    lngDateDiffValue = (long)((TS.Days / 30) / 3);
+                    lngDateDiffValue = (TS.Days / 30) / 3;
                     break;
                 case DateInterval.Year:
-                    lngDateDiffValue = (long)(TS.Days / 365);
+                    lngDateDiffValue = TS.Days / 365;
                     break;
             }
-            return (lngDateDiffValue);
+            return lngDateDiffValue;
         }
         //密码散列（SHA1或MD5）
         public static string Encrypt(string Password, int Format)
@@ -275,13 +262,11 @@ namespace QCHAT_Code
         /// <summary>
         /// 解密
         /// </summary>
-        /// <param name="Passowrd">密文</param>
+        /// <param name="Password">密文</param>
         /// <returns>明文</returns>
-        public static string Decrypt(string Passowrd)
+        public static string Decrypt(string Password)
         {
-            string strReturn = "";
-            strReturn = FormsAuthentication.Decrypt(Passowrd).Name.ToString();
-            return strReturn;
+            return FormsAuthentication.Decrypt(Password).Name;
         }
         //截取字符串
         public static string sub_str(string subject, int lon)
@@ -512,14 +497,14 @@ namespace QCHAT_Code
             Dictionary<string, object> dic = new Dictionary<string, object>();
             BitArray firstbits = new BitArray(65535);
             BitArray bits = new BitArray(65535);
-            int minLength = 0;
+            int maxLength = 0;
 
             foreach (string k in key.Split(','))
             {
                 if (k.Length > 0 && !dic.ContainsKey(k))
                 {
                     dic.Add(k, null);
-                    minLength = Math.Max(minLength, k.Length);
+                    maxLength = Math.Max(maxLength, k.Length);
                     firstbits[k[0]] = true;
 
                     foreach (char x in k)
@@ -537,7 +522,7 @@ namespace QCHAT_Code
                     i++;
                 }
 
-                for (int j = 1; j <= Math.Min(minLength, text.Length - i); j++)
+                for (int j = 1; j <= Math.Min(maxLength, text.Length - i); j++)
                 {
                     if (!bits[text[i + j - 1]]) break;
                     string s = text.Substring(i, j);
