@@ -40,8 +40,7 @@ namespace QCHAT_Code
             {
                 try
                 {
-                    WebRequest webreq;
-                    webreq = WebRequest.Create(url + para);
+                    WebRequest webreq = WebRequest.Create(url + para);
                     webreq.Method = "GET";
 
                     WebResponse webres = webreq.GetResponse();

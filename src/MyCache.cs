@@ -63,9 +63,8 @@ namespace QCHAT_Code
         public string GetCookie(string CookieName)
         {
             _des = new des();
-            HttpCookie myCookie = new HttpCookie(CookieName);
-            // Replaces the cookie built above; null when the request has no cookie of this name.
-            myCookie = HttpContext.Current.Request.Cookies[CookieName];
+            // Null when the request has no cookie of this name.
+            HttpCookie myCookie = HttpContext.Current.Request.Cookies[CookieName];
 
             if (myCookie != null)
             {

@@ -67,8 +67,7 @@ namespace QCHAT_Code
             try
             {
                 SqlCommand cmd = new SqlCommand(SqlString, Connection);
-                int c = Convert.ToInt32(cmd.ExecuteScalar());
-                return c;
+                return Convert.ToInt32(cmd.ExecuteScalar());
             }
             finally
             {
@@ -84,8 +83,7 @@ namespace QCHAT_Code
             try
             {
                 SqlCommand cmd = new SqlCommand(SqlString, Connection);
-                string c = Convert.ToString(cmd.ExecuteScalar());
-                return c;
+                return Convert.ToString(cmd.ExecuteScalar());
             }
             finally
             {

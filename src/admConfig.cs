@@ -72,10 +72,10 @@ namespace QCHAT_Code
             // and nothing is written.
             if (mydb.GetCount(Sqlselect) > 0)
             {
-                int stringReturn = Stored.QC_O2(orderid, dealAmount, dealId);
+                int result = Stored.QC_O2(orderid, dealAmount, dealId);
                 // Membership is applied only after QC_O2 reports a positive result. Otherwise 0 is
                 // returned and checkpay is skipped.
-                if (stringReturn > 0)
+                if (result > 0)
                 {
                     checkpay(moneytype, orderid);
                     return 1;

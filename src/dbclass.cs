@@ -57,22 +57,21 @@ namespace QCHAT_Code
         /// </summary>
         public static double checkmoney(string type)
         {
-            payMode f = my.pay;
+            payMode pay = my.pay;
             double money = 0;
-            string moneytype = type;
-            switch (moneytype)
+            switch (type)
             {
                 case "1000": money = vipmoney.money_vip0; break;
                 case "2000": money = vipmoney.money_vip1; break;
                 case "2001": money = vipmoney.money_vip2; break;
                 case "2002": money = vipmoney.money_vip3; break;
-                case "3000": money = f.M3000; break;
-                case "3001": money = f.M3001; break;
-                case "3002": money = f.M3002; break;
-                case "3003": money = f.M3003; break;
-                case "3004": money = f.M3004; break;
-                case "3005": money = f.M3005; break;
-                case "3006": money = f.M3006; break;
+                case "3000": money = pay.M3000; break;
+                case "3001": money = pay.M3001; break;
+                case "3002": money = pay.M3002; break;
+                case "3003": money = pay.M3003; break;
+                case "3004": money = pay.M3004; break;
+                case "3005": money = pay.M3005; break;
+                case "3006": money = pay.M3006; break;
             }
             return money;
         }
@@ -85,7 +84,7 @@ namespace QCHAT_Code
         {
             string thereturn = "";
             string remark = "";
-            payMode f = my.pay;
+            payMode pay = my.pay;
             switch (moneytype)
             {
                 // Only membership codes carry a red remark, using the minutes (1000) or the days
@@ -103,13 +102,13 @@ namespace QCHAT_Code
                     remark = vipmoney.vip3days.ToString();
                     thereturn = "您当前选择充值金额：" + vipmoney.money_vip3 + ".00元超级富豪会员 <font color=#D30101>(独享" + remark + "天免费聊天)</font>";
                     break;
-                case "3000": thereturn = "您当前选择充值金额：" + f.M3000 + ".00元"; break;
-                case "3001": thereturn = "您当前选择充值金额：" + f.M3001 + ".00元"; break;
-                case "3002": thereturn = "您当前选择充值金额：" + f.M3002 + ".00元"; break;
-                case "3003": thereturn = "您当前选择充值金额：" + f.M3003 + ".00元"; break;
-                case "3004": thereturn = "您当前选择充值金额：" + f.M3004 + ".00元"; break;
-                case "3005": thereturn = "您当前选择充值金额：" + f.M3005 + ".00元"; break;
-                case "3006": thereturn = "您当前选择充值金额：" + f.M3006 + ".00元"; break;
+                case "3000": thereturn = "您当前选择充值金额：" + pay.M3000 + ".00元"; break;
+                case "3001": thereturn = "您当前选择充值金额：" + pay.M3001 + ".00元"; break;
+                case "3002": thereturn = "您当前选择充值金额：" + pay.M3002 + ".00元"; break;
+                case "3003": thereturn = "您当前选择充值金额：" + pay.M3003 + ".00元"; break;
+                case "3004": thereturn = "您当前选择充值金额：" + pay.M3004 + ".00元"; break;
+                case "3005": thereturn = "您当前选择充值金额：" + pay.M3005 + ".00元"; break;
+                case "3006": thereturn = "您当前选择充值金额：" + pay.M3006 + ".00元"; break;
             }
             return thereturn;
         }
@@ -164,14 +163,13 @@ namespace QCHAT_Code
 
         public static string isgetvipgirlid(string moneytype)
         {
-            // This local shadows the static Myconfig property of the same name.
-            MyCache my = new MyCache();
+            MyCache cache = new MyCache();
             string getvipsession = "";
             // The "isvipgirl" session value is returned only for codes 2000, 2001 and 2002. Every
             // other code gives an empty string.
-            if (my.GetSession("isvipgirl") != null && (moneytype == "2000" || moneytype == "2001" || moneytype == "2002"))
+            if (cache.GetSession("isvipgirl") != null && (moneytype == "2000" || moneytype == "2001" || moneytype == "2002"))
             {
-                getvipsession = my.GetSession("isvipgirl");
+                getvipsession = cache.GetSession("isvipgirl");
             }
             return getvipsession;
         }
@@ -187,8 +185,8 @@ namespace QCHAT_Code
             string moneytype = mydb.GetExecuteScalar("select moneyid from Q_Order where orderid='" + safeOrderid + "'");
             if (mydb.GetCount(Sqlselect) > 0)
             {
-                int stringReturn = Stored.QC_O2(orderid, dealAmount, dealId);
-                if (stringReturn > 0)
+                int result = Stored.QC_O2(orderid, dealAmount, dealId);
+                if (result > 0)
                 {
                     checkpay(moneytype, orderid);
                     return 1;
