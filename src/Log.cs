@@ -31,9 +31,11 @@ namespace QCHAT_Code
         {
             try
             {
-                if (File.Exists(FILE_NAME))
+                // The name is taken once, so the check and the write use the same day's file.
+                string fileName = FILE_NAME;
+                if (File.Exists(fileName))
                 {
-                    using (StreamWriter sr = File.AppendText(FILE_NAME))
+                    using (StreamWriter sr = File.AppendText(fileName))
                     {
                         // The separator line is written only when appending, not at the top of a new
                         // file.
@@ -43,7 +45,7 @@ namespace QCHAT_Code
                 }
                 else
                 {
-                    using (StreamWriter sw = File.CreateText(FILE_NAME))
+                    using (StreamWriter sw = File.CreateText(fileName))
                     {
                         sw.WriteLine("[" + DateTime.Now.ToString() + "][" + Node + "]：" + message);
                     }
